@@ -51,6 +51,15 @@ public class AdsManager
         RequestInterstitial();
         Heyzap.HeyzapAds.Start(heyzapPublisherID, HeyzapAds.FLAG_NO_OPTIONS);
         HZInterstitialAd.Fetch();
+        rewardBasedVideo = RewardBasedVideoAd.Instance;
+        rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
+        rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;
+        rewardBasedVideo.OnAdStarted += HandleRewardBasedVideoStarted;
+        rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+        rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
+        RequestRewardBasededVideo();
     }
 
     public static AdsManager defaultManager
@@ -69,12 +78,17 @@ public class AdsManager
     private BannerView bannerViewTop;
     public void RequestBannerTop()
     {
+        bannerView = new BannerView(admobBannerID, AdSize.Banner, AdPosition.Top);
+        AdRequest requestBanner = new AdRequest.Builder().Build();
+        bannerView.LoadAd(requestBanner);
     }
     public void ShowBanner()
     {
+        bannerView.Show();
     }
     public void Hidebanner()
     {
+        HideBanner();
     }
     /// <summary>
     /// Replaces the stored interstitial with a new, unloaded one each time.
@@ -173,6 +187,7 @@ public class AdsManager
     }
     public void showloderad()
     {
+        RequestInterstitial1();
     }
 
     /// <summary>
@@ -186,6 +201,7 @@ public class AdsManager
     }
     public void showloadingad()
     {
+        RequestInterstitial1();
     }
     /// <summary>
     /// Failure still loads scene 1, so a missing ad does not hold up the level.
@@ -241,10 +257,12 @@ public class AdsManager
 
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
     {
+        RequestRewardBasededVideo();
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
+        _handler(RewardedAdResult.Finished);
     }
 
     public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)
@@ -300,6 +318,7 @@ public class AdsManager
         {
             MonoBehaviour.print("rewarded");
             Advertisement.Show("rewardedVideo", options);
+            iswait = true;
         }
 
     }
@@ -313,6 +332,7 @@ public class AdsManager
         if (Advertisement.IsReady("rewardedVideo"))
         {
             Advertisement.Show("rewardedVideo", options);
+            iswait = true;
         }
 
     }
@@ -327,6 +347,7 @@ public class AdsManager
         {
             MonoBehaviour.print("rewarded");
             Advertisement.Show("rewardedVideo", options);
+            iswait = true;
         }
 
     }
@@ -341,6 +362,7 @@ public class AdsManager
             // A missing PlayerPrefs key reads as 0, so the first grant starts from 0.
             PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + 100);
             interstitial.Show();
+            iswaitA = true;
             return true;
         }
         else
@@ -426,6 +448,7 @@ public class AdsManager
 
     public void ShowAdmobRewarded()
     {
+        ShowAdmobRewardedVideo(AdCallbackhandler);
     }
 
 

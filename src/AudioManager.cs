@@ -28,6 +28,10 @@ public class AudioManager : MonoBehaviour
     private AudioClip slushSound;
     [SerializeField]
     private AudioClip mouseClickSoundEffect;
+    [SerializeField]
+    private AudioClip[] playerSelectionSounds;
+    [SerializeField]
+    private AudioClip[] playerActionSounds;
 
     //Repeate and shuffle;
     [SerializeField]
@@ -232,10 +236,12 @@ public class AudioManager : MonoBehaviour
 
     public void playPlayerSelectionSound(int selectionSoundNo)
     {
-
+        seconderyAudioSource.clip = playerSelectionSounds[selectionSoundNo];
+        seconderyAudioSource.Play();
     }
     public void playPlayerActionSound(int actionSoundNo)
     {
-
+        seconderyAudioSource.clip = playerActionSounds[actionSoundNo];
+        seconderyAudioSource.Play();
     }
 }
