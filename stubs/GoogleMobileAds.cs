@@ -125,7 +125,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
         // Raised when the user clicks the ad, which nobody does here.
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
+        public event EventHandler<EventArgs> OnAdLeavingApplication { add { } remove { } }
 
         internal RewardBasedVideoAd() : base("rewarded video") { }
 

@@ -336,7 +336,8 @@ namespace UnityEngine
     /// </summary>
     public static class PlayerPrefs
     {
-        static readonly string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "prefs");
+        static readonly string path = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "prefs");
         static readonly Dictionary<string, int> prefs = File.Exists(path)
             ? File.ReadAllLines(path).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => int.Parse(pair[1]))
             : new Dictionary<string, int>();
