@@ -84,7 +84,7 @@ public class AdsManager
     }
     public void ShowBanner()
     {
-        bannerView.Show();
+        bannerView?.Show();
     }
     public void Hidebanner()
     {
@@ -305,7 +305,7 @@ public class AdsManager
     }
     public void HideBanner()
     {
-        bannerView.Hide();
+        bannerView?.Hide();
     }
     /// <summary>
     /// Uses the "rewardedVideo" placement; a finished view adds 500 cash.

@@ -83,6 +83,8 @@ public class AdsManagerTests : SceneTest
     [Fact]
     public void TopBannerIsRequestedShownAndHidden()
     {
+        Assert.Equal("", Output(ads.Hidebanner));
+        Assert.Equal("", Output(ads.ShowBanner));
         ads.RequestBannerTop();
         Assert.Equal("AdMob banner shown at Top: YOUR_ADMOB_BANNER_ID", Output(ads.ShowBanner));
         Assert.Equal("AdMob banner hidden: YOUR_ADMOB_BANNER_ID", Output(ads.Hidebanner));
