@@ -56,7 +56,7 @@ public class ActivateInteraction : MonoBehaviour {
     IEnumerator Delay()
     {
         adbtn[1].transform.GetChild(0).gameObject.SetActive(true);
-        yield return new WaitForSecondsRealtime((60));
+        yield return new WaitForSecondsRealtime(60);
         adbtn[1].transform.GetChild(0).gameObject.SetActive(false);
         AdsManager.iswait = false;
     }
@@ -66,7 +66,7 @@ public class ActivateInteraction : MonoBehaviour {
     IEnumerator DelayA()
     {
         adbtn[0].transform.GetChild(0).gameObject.SetActive(true);
-        yield return new WaitForSecondsRealtime((30));
+        yield return new WaitForSecondsRealtime(30);
         adbtn[0].transform.GetChild(0).gameObject.SetActive(false);
         AdsManager.iswaitA = false;
     }

@@ -116,7 +116,7 @@ public class AudioSampler : MonoBehaviour
             //___________________________
 
             //finnaly store the average value in list..
-            _freqBands[i] = average*(10); //*10 to make value appealing .. else i get negligible float values..
+            _freqBands[i] = average*10; //*10 to make value appealing .. else i get negligible float values..
 
         }
     }
