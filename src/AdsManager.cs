@@ -25,7 +25,7 @@ public class AdsManager
     private bool testMode = false;
     private BannerView bannerView;
     private InterstitialAd interstitial;
-    private InterstitialAd interstitial1;
+    private InterstitialAd loadingInterstitial;
     private RewardBasedVideoAd rewardBasedVideo;
 
     private string SceneToLoad = string.Empty;
@@ -105,12 +105,12 @@ public class AdsManager
     /// </summary>
     public void RequestInterstitial1()
     {
-        interstitial1 = new InterstitialAd(admobLoadingInterstitialID);
-        interstitial1.OnAdFailedToLoad += HandleOnAdFailedToLoad;
-        interstitial1.OnAdClosed += HandleOnAdClosed;
-        interstitial1.OnAdLoaded += HandleOnAdLoaded;
-        AdRequest requestIntertitial1 = new AdRequest.Builder().Build();
-        interstitial1.LoadAd(requestIntertitial1);
+        loadingInterstitial = new InterstitialAd(admobLoadingInterstitialID);
+        loadingInterstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
+        loadingInterstitial.OnAdClosed += HandleOnAdClosed;
+        loadingInterstitial.OnAdLoaded += HandleOnAdLoaded;
+        AdRequest requestLoadingInterstitial = new AdRequest.Builder().Build();
+        loadingInterstitial.LoadAd(requestLoadingInterstitial);
     }
     /// <summary>
     /// Falls back to Unity Ads. ShowUnityAd checks readiness itself, so nothing is shown if neither
@@ -227,7 +227,7 @@ public class AdsManager
     /// </summary>
     public void HandleOnAdLoaded(object sender, EventArgs args)
     {
-        interstitial1.Show();
+        loadingInterstitial.Show();
     }
     private void RequestRewardBasededVideo()
     {
